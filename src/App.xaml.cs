@@ -45,6 +45,8 @@ namespace CountDown
             var dataStore = new DataStore();
             builder.RegisterInstance((IDataStore) dataStore);
 
+            DependencyService.Register<IAlertService, AlertService>();
+
             var mainAssembly = typeof(App).GetTypeInfo().Assembly;
 
             // Only subclasses of Page and ViewModelBase are registered, so resolving any other

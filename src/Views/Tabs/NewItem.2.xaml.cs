@@ -10,10 +10,9 @@ namespace CountDown.Views.Tabs
 {
     public partial class NewItem : ContentView
     {
-        public NewItem()
-        {
-            InitializeComponent();
-        }
+        BottomSheet CustomBottomSheet;
+        Editor SearchField;
+        CollectionView Items;
 
         /// <summary>
         /// The ResourceDictionary must be assigned before any FindResource call, because converters

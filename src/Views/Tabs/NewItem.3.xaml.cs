@@ -7,15 +7,9 @@ namespace CountDown.Views.Tabs
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class NewItem : ContentView
     {
-        public NewItem()
-        {
-            InitializeComponent();
-            // A factory delegate builds a fresh view for every item, so no button is shared
-            // between rows.
-            Items.ItemTemplate = new DataTemplate(CreatePhotoTemplate);
-        }
-
-        private View CreatePhotoTemplate()
+        // A factory delegate builds a fresh view for every item, so no button is shared
+        // between rows.
+        private View LoadPhotoTemplate()
         {
             var button = new ImageButton
             {
