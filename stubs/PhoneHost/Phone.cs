@@ -112,7 +112,7 @@ namespace PhoneHost
                     writer.WriteLine($"{input.Placeholder}: {(input as Entry)?.Text ?? (input as Editor)?.Text}");
                     break;
                 case CarouselView carousel:
-                    PrintRow(carousel, carousel.CurrentItem ?? carousel.ItemsSource?.Cast<object>().FirstOrDefault(), writer);
+                    PrintRow(carousel, carousel.ItemsSource?.Cast<object>().ElementAtOrDefault(carousel.Position), writer);
                     return;
                 case ItemsView items:
                     var rows = items.ItemsSource?.Cast<object>().ToList() ?? new List<object>();

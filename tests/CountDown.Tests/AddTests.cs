@@ -92,12 +92,5 @@ namespace CountDown.Tests
             Assert.Equal(3, converter.Convert(DateTime.Today.AddDays(3).AddHours(23), typeof(string), null, null));
             Assert.Equal(-2, converter.Convert(DateTime.Now.AddDays(-2), typeof(string), null, null));
         }
-
-        static void Add(string title)
-        {
-            Tap(Find<Button>(match: b => b.Text == "+"));
-            Phone.Run(() => Find<Entry>().Text = title);
-            Tap(Find<Button>(match: b => b.Text == "Save"));
-        }
     }
 }

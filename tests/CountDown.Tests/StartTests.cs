@@ -23,5 +23,35 @@ namespace CountDown.Tests
             Assert.Equal(DateTime.Today.AddDays(7), item.ExpirationDate.Date);
             Assert.True(File.Exists(Path.Combine(AppData, "books.jpg")));
         }
+
+        [Fact]
+        public void TheIntroductionLeadsBackToTheList()
+        {
+            PhoneHost.Phone.Start();
+            Assert.IsType<OnboardingPage>(PhoneHost.Phone.Shown);
+            Assert.StartsWith("[Next]\nWelcome to \n CountDown\n", Shown());
+
+            var button = Find<Button>();
+            Tap(button);
+            Assert.Equal("NEXT", button.Text);
+            Assert.Contains("Important Events", Shown());
+            Tap(button);
+            Assert.Equal("GOT IT", button.Text);
+            Assert.Contains("Widgets", Shown());
+            Tap(button);
+
+            Assert.IsType<ItemsPage>(PhoneHost.Phone.Shown);
+            Assert.Contains("Your first CountDown", Shown());
+        }
+
+        [Fact]
+        public void ASecondStartOpensNeitherTheIntroductionNorASecondSample()
+        {
+            var app = StartOnList();
+
+            Assert.IsType<ItemsPage>(PhoneHost.Phone.Shown);
+            Assert.Single(Store.GetItemsAsync().Result);
+            Assert.Contains("Your first CountDown", Shown());
+        }
     }
 }

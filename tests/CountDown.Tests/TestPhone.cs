@@ -53,6 +53,24 @@ namespace CountDown.Tests
         static System.Collections.Generic.IEnumerable<T> All<T>(Element root) where T : Element =>
             ((IElementController)root).LogicalChildren.SelectMany(All<T>).Prepend(root).OfType<T>();
 
+        // Adds a countdown through the list's + and the form.
+        protected static void Add(string title)
+        {
+            Tap(Find<Button>(match: b => b.Text == "+"));
+            Phone.Run(() => Find<Entry>().Text = title);
+            Tap(Find<Button>(match: b => b.Text == "Save"));
+        }
+
+        // The list's row for an item, as the list would realize it.
+        protected static View Row(int index)
+        {
+            var list = Find<CollectionView>();
+            var row = (View)list.ItemTemplate.CreateContent();
+            row.BindingContext = list.ItemsSource.Cast<object>().ElementAt(index);
+            row.Parent = list;
+            return row;
+        }
+
         protected static void Tap(Button button) => Phone.Run(() => button.Command.Execute(button.CommandParameter));
 
         protected static string Shown()
