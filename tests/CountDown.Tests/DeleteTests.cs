@@ -15,7 +15,7 @@ namespace CountDown.Tests
             Add("One");
             Add("Two");
 
-            var delete = (SwipeItem)Find<SwipeView>(Row(1)).RightItems[0];
+            var delete = (SwipeItem)Find<SwipeView>(Row(Find<CollectionView>(), 1)).RightItems[0];
             Phone.Run(() => delete.Command.Execute(delete.CommandParameter));
 
             Assert.Equal(new[] { "Your first CountDown", "Two" }, Store.GetItemsAsync().Result.Select(i => i.Title));

@@ -62,9 +62,8 @@ namespace CountDown.Tests
         }
 
         // The list's row for an item, as the list would realize it.
-        protected static View Row(int index)
+        protected static View Row(CollectionView list, int index)
         {
-            var list = Find<CollectionView>();
             var row = (View)list.ItemTemplate.CreateContent();
             row.BindingContext = list.ItemsSource.Cast<object>().ElementAt(index);
             row.Parent = list;
