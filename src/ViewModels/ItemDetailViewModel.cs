@@ -35,6 +35,10 @@ namespace CountDown.ViewModels
         {
             get
             {
+                if (Item == null)
+                {
+                    return 0;
+                }
                 var total = (Item.ExpirationDate - Item.CreatedAt).TotalSeconds;
                 return total <= 0 ? 1 : Math.Min(1, Math.Max(0, (DateTime.Now - Item.CreatedAt).TotalSeconds / total));
             }

@@ -56,30 +56,30 @@ namespace PhoneHost
                 app = new App();
                 Application.Current = app;
                 app.SendStart();
-                ((Shell)app.MainPage).Navigated += (sender, e) => Show();
                 shown = null;
-                Show();
             });
             return app;
         }
 
-        public static void Run(Action action) => MainThread.Run(action);
+        public static void Run(Action action) => MainThread.Run(action, Show);
 
         // The page on top: the last modal page, else the shell's current page.
         public static Page Shown => shown;
 
-        static void Show()
+        // Shows the page on top when it changed, as the head does after a navigation.
+        static bool Show()
         {
             var shell = Shell.Current;
             var top = shell.Navigation.ModalStack.LastOrDefault() ?? shell.CurrentPage;
             if (top == shown)
-                return;
+                return false;
             shown?.SendDisappearing();
             shown = top;
             Enable(shell);
             Enable(top);
             top.Layout(new Rectangle(0, 0, ScreenWidth, ScreenHeight));
             top.SendAppearing();
+            return true;
         }
 
         static void Enable(Element element)

@@ -27,8 +27,9 @@ namespace PhoneHost
 
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);
 
-        // Runs the action, then whatever it posts, until no async call is left running.
-        public void Run(Action action)
+        // Runs the action, then whatever it posts, until no async call is left running and the
+        // idle step (showing the page on top) finds nothing new to do.
+        public void Run(Action action, Func<bool> idle)
         {
             var previous = Current;
             SetSynchronizationContext(this);
@@ -36,7 +37,7 @@ namespace PhoneHost
             {
                 action();
                 var deadline = DateTime.Now.AddSeconds(30);
-                while (queue.TryTake(out var work, 100) || operations > 0)
+                while (queue.TryTake(out var work, 100) || operations > 0 || idle())
                 {
                     work.Item1?.Invoke(work.Item2);
                     if (DateTime.Now > deadline)
