@@ -70,7 +70,7 @@ namespace CountDown.Tests
             return row;
         }
 
-        protected static void Tap(Button button) => Phone.Run(() => button.Command.Execute(button.CommandParameter));
+        protected static void Tap(Button button) => Phone.Run(((IButtonController)button).SendClicked);
 
         protected static string Shown()
         {

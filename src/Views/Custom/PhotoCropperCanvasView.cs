@@ -42,9 +42,6 @@ namespace CountDown.Views.Custom
             set => SetValue(PhotoPathProperty, value);
         }
 
-        // In photo pixels.
-        public SKRect CropRect => cropRect;
-
         public SKBitmap CroppedBitmap
         {
             get
