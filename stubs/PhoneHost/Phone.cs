@@ -1,7 +1,6 @@
 // The phone: what an Android head does for the app (platform services, dialogs answered from
 // standard input, the home-screen widget, Mixpanel), and the start.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;

@@ -1,5 +1,5 @@
 // Stand-in for the Plugin.StoreReview package (not served): the app store's review prompt,
-// printed and counted (Requests) instead of shown.
+// printed instead of shown.
 using System;
 
 namespace Plugin.StoreReview
@@ -11,11 +11,8 @@ namespace Plugin.StoreReview
 
     public class StoreReviewImplementation
     {
-        public int Requests { get; private set; }
-
         public void RequestReview(bool testMode)
         {
-            Requests++;
             Console.WriteLine($"Store review requested (test mode: {testMode})");
         }
     }

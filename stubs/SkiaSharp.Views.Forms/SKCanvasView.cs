@@ -26,9 +26,6 @@ namespace SkiaSharp.Views.Forms
             set => SetValue(EnableTouchEventsProperty, value);
         }
 
-        // The picture of the last paint, as the screen would show it.
-        public SKImage Snapshot { get; private set; }
-
         public void InvalidateSurface()
         {
             if (Width <= 0 || Height <= 0)
@@ -40,8 +37,6 @@ namespace SkiaSharp.Views.Forms
             using (var surface = SKSurface.Create(info))
             {
                 ((ISKCanvasViewController)this).OnPaintSurface(new SKPaintSurfaceEventArgs(surface, info));
-                Snapshot?.Dispose();
-                Snapshot = surface.Snapshot();
             }
         }
 

@@ -23,6 +23,7 @@ namespace CountDown.Tests
 
             var details = Assert.IsType<ItemDetailPage>(Phone.Shown);
             Assert.Contains("Your first CountDown\n7 days left\n", Shown());
+            Assert.Equal((-30, 1), (details.FindByName<Frame>("HeaderFrame").TranslationY, details.FindByName<ProgressBar>("ProgressCircle").Opacity));
 
             Phone.Run(() => details.ToolbarItems.Single(t => t.Text == "Edit").Command.Execute(null));
             Assert.IsType<NewItemPage>(Phone.Shown);
@@ -35,6 +36,8 @@ namespace CountDown.Tests
             Assert.Contains("Holiday\n7 days left\n", Shown());
             var item = Assert.Single(Store.GetItemsAsync().Result);
             Assert.Equal(("0", "Holiday", createdAt), (item.Id, item.Title, item.CreatedAt));
+            Phone.Run(() => Shell.Current.GoToAsync(".."));
+            Assert.Contains("Holiday\ndays left", Shown());
         }
 
         [Fact]
