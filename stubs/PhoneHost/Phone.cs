@@ -144,6 +144,7 @@ namespace PhoneHost
         {
             var storage = Environment.GetEnvironmentVariable("PHONE_STORAGE");
             File.WriteAllText(Path.Combine(storage, "widget.json"), json);
+            // An item without a picture keeps the one-byte ImgByte it was made with.
             File.WriteAllText(Path.Combine(storage, "widget-images.json"),
                 JsonConvert.SerializeObject(items.Where(i => i.ImgByte.Length > 1).ToDictionary(i => i.Id, i => i.ImgByte)));
         }
