@@ -49,7 +49,7 @@ namespace CountDown.Tests
         }
 
         [Fact]
-        public void SaveWithoutATitleStoresNothingAndShowsTheError()
+        public void SaveWithoutATitleShowsTheErrorAndCancelStoresNothing()
         {
             StartOnList();
             Tap(Find<Button>(match: b => b.Text == "+"));
@@ -69,6 +69,10 @@ namespace CountDown.Tests
 
             Assert.False(error.IsVisible);
             Assert.Equal(Color.Default, title.PlaceholderColor);
+
+            Tap(Find<Button>(match: b => b.Text == "Cancel"));
+            Assert.IsType<ItemsPage>(Phone.Shown);
+            Assert.Single(Store.GetItemsAsync().Result);
         }
 
         [Fact]
