@@ -19,7 +19,7 @@ namespace CountDown.Tests
         {
             StartOnList();
 
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
             var form = Assert.IsType<NewItemPage>(Phone.Shown);
             var viewModel = (NewItemViewModel)form.BindingContext;
             Assert.Equal(DateTime.Today, viewModel.Date);
@@ -31,7 +31,7 @@ namespace CountDown.Tests
                 Find<Editor>(match: e => e.Placeholder == "Description").Text = "cake";
                 Find<DatePicker>().Date = new DateTime(2027, 1, 5);
             });
-            Tap(Find<Button>(match: b => b.Text == "Save"));
+            Tap("Save");
 
             Assert.IsType<ItemsPage>(Phone.Shown);
             var items = Store.GetItemsAsync().Result;
@@ -52,12 +52,12 @@ namespace CountDown.Tests
         public void SaveWithoutATitleShowsTheErrorAndCancelStoresNothing()
         {
             StartOnList();
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
             var title = Find<Entry>();
             var error = Find<Label>(match: l => l.Style?.Class == null && l.TextColor == Color.Red);
 
             Phone.Run(() => title.Text = "  ");
-            Tap(Find<Button>(match: b => b.Text == "Save"));
+            Tap("Save");
 
             Assert.IsType<NewItemPage>(Phone.Shown);
             Assert.Single(Store.GetItemsAsync().Result);
@@ -70,7 +70,7 @@ namespace CountDown.Tests
             Assert.False(error.IsVisible);
             Assert.Equal(Color.Default, title.PlaceholderColor);
 
-            Tap(Find<Button>(match: b => b.Text == "Cancel"));
+            Tap("Cancel");
             Assert.IsType<ItemsPage>(Phone.Shown);
             Assert.Single(Store.GetItemsAsync().Result);
         }

@@ -18,19 +18,19 @@ namespace CountDown.Tests
         public void ThePickedColourReachesTheFormTheStoreAndTheRowShadow()
         {
             StartOnList();
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
             var colorButton = Find<ImageButton>(match: b => b.IsVisible && b.Command == ((NewItemViewModel)Phone.Shown.BindingContext).OpenColorPicker);
 
             Phone.Run(() => colorButton.Command.Execute(null));
             Assert.IsType<ColorPickerPage>(Phone.Shown);
             Phone.Run(() => ((ColorPickerViewModel)Find<ColorPickerView>().BindingContext).Color = Green);
-            Tap(Find<Button>(match: b => b.Text == "Select Color"));
+            Tap("Select Color");
 
             var form = Assert.IsType<NewItemPage>(Phone.Shown);
             Assert.Equal(Green, ((NewItemViewModel)form.BindingContext).Color);
             Assert.Equal(Green, colorButton.BackgroundColor);
             Phone.Run(() => Find<Entry>().Text = "Green");
-            Tap(Find<Button>(match: b => b.Text == "Save"));
+            Tap("Save");
 
             Assert.Equal(Green.ToHex(), Store.GetItemsAsync().Result[1].BgnColorHex);
             Assert.Equal(Green, Find<Shadows>(Row(Find<CollectionView>(), 1)).Shades.Single().Color);
@@ -40,7 +40,7 @@ namespace CountDown.Tests
         public void AColourChosenInTheColorWellBecomesTheFormsColour()
         {
             StartOnList();
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
 
             Phone.Run(() => Find<ColorWell>().SelectedColor = Green);
 

@@ -30,7 +30,7 @@ namespace CountDown.Tests
             var title = Find<Entry>();
             Assert.Equal("Your first CountDown", title.Text);
             Phone.Run(() => title.Text = "Holiday");
-            Tap(Find<Button>(match: b => b.Text == "Save"));
+            Tap("Save");
 
             Assert.Same(details, Phone.Shown);
             Assert.Contains("Holiday\n7 days left\n", Shown());

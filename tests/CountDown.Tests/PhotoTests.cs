@@ -23,7 +23,7 @@ namespace CountDown.Tests
                 File.WriteAllBytes(photo, data.ToArray());
             Environment.SetEnvironmentVariable("PHONE_PHOTO", photo);
             StartOnList();
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
             return (NewItemViewModel)Phone.Shown.BindingContext;
         }
 
@@ -49,12 +49,12 @@ namespace CountDown.Tests
             Assert.Contains("Action sheet: Take Picture or Open Camera roll [Take Picture] [Open Camera Roll] [Add Stock Image] [Cancel]", Output.ToString());
             Assert.IsType<PhotoCroppingPage>(Phone.Shown);
             Assert.Equal(new SKSizeI(200, 300), SizeOf(Directory.GetFiles(AppData, "*.png").Single()));
-            Tap(Find<Button>(match: b => b.Text == "Done"));
+            Tap("Done");
 
             Assert.IsType<NewItemPage>(Phone.Shown);
             Assert.Equal(new SKSizeI(100, 150), SizeOf(form.ImagePath));
             Phone.Run(() => Find<Entry>().Text = "Photo");
-            Tap(Find<Button>(match: b => b.Text == "Save"));
+            Tap("Save");
 
             var item = Store.GetItemsAsync().Result[1];
             Assert.Equal(Path.GetFileName(form.ImagePath), item.Image);
@@ -75,7 +75,7 @@ namespace CountDown.Tests
             var corner = new SKPoint((float)((cropper.Width - 1024 * scale) / 2 + 768 * scale), (float)((cropper.Height - 683 * scale) / 2 + 512.25 * scale));
             foreach (var (action, offset) in new[] { (SKTouchAction.Pressed, 0), (SKTouchAction.Moved, 40), (SKTouchAction.Released, 40) })
                 ((ISKCanvasViewController)cropper).OnTouch(new SKTouchEventArgs(1, action, corner + new SKPoint(offset, offset), true));
-            Tap(Find<Button>(match: b => b.Text == "Done"));
+            Tap("Done");
 
             Assert.InRange(SizeOf(form.ImagePath).Width, 511 + 40 / scale, 513 + 40 / scale);
         }

@@ -16,7 +16,7 @@ namespace CountDown.Tests
         NewItemViewModel OpenStockSearch()
         {
             StartOnList();
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
             var form = (NewItemViewModel)Phone.Shown.BindingContext;
             Answer("Add Stock Image");
             Phone.Run(() => form.TakePhotoCommand.Execute(null));
@@ -47,7 +47,7 @@ namespace CountDown.Tests
 
             Assert.IsType<PhotoCroppingPage>(Phone.Shown);
             Assert.True(File.Exists(Path.Combine(AppData, "photo.jpg")));
-            Tap(Find<Button>(match: b => b.Text == "Done"));
+            Tap("Done");
             Assert.IsType<NewItemPage>(Phone.Shown);
             Assert.EndsWith(".jpg", form.ImagePath);
             Assert.False(Find<BottomSheet>().Children.Last().IsVisible);

@@ -56,9 +56,9 @@ namespace CountDown.Tests
         // Adds a countdown through the list's + and the form.
         protected static void Add(string title)
         {
-            Tap(Find<Button>(match: b => b.Text == "+"));
+            Tap("+");
             Phone.Run(() => Find<Entry>().Text = title);
-            Tap(Find<Button>(match: b => b.Text == "Save"));
+            Tap("Save");
         }
 
         // The list's row for an item, as the list would realize it.
@@ -71,6 +71,9 @@ namespace CountDown.Tests
         }
 
         protected static void Tap(Button button) => Phone.Run(((IButtonController)button).SendClicked);
+
+        // Taps the shown button with this text.
+        protected static void Tap(string text) => Tap(Find<Button>(match: b => b.Text == text));
 
         protected static string Shown()
         {
