@@ -131,11 +131,11 @@ namespace CountDown.Services
             var widgetUpdate = DependencyService.Get<IUpdateWidget>();
 
             var items = await LoadDataFromDataStore();
-            try
+            // Image bytes are attached to the shared in-memory items, so they are also stored
+            // on the next write. An item without a readable picture is skipped, not the rest.
+            foreach (Item item in items)
             {
-                // Image bytes are attached to the shared in-memory items, so they are also stored
-                // on the next write.
-                foreach (Item item in items)
+                try
                 {
                     using (FileStream f = File.OpenRead(item.ImagePath))
                     {
@@ -145,9 +145,8 @@ namespace CountDown.Services
                     }
                     
                 }
-                
+                catch (Exception) { }
             }
-            catch (Exception) { }
 
             try
             {

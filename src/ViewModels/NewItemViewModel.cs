@@ -277,6 +277,7 @@ namespace CountDown.ViewModels
             Photos = new ObservableCollection<Photo>();
             // Default background colour for a new item.
             Color = Color.FromHex("#AF52DE");
+            AddValidations();
 
             return base.Initialize();
         }
@@ -285,7 +286,6 @@ namespace CountDown.ViewModels
         {
             Mixpanel.Track("NewItem_Appearing");
 
-            AddValidations();
             // Raised again so the bindings pick up the date default and colour each time the page
             // reappears.
             RaisePropertyChanged("Color");
@@ -366,17 +366,33 @@ namespace CountDown.ViewModels
             }
 
             IsBusy = true;
-            // Requests only the first page, with up to 15 photos.
-            PhotoPage photo = await pexelsClient.SearchPhotosAsync(ImgSearch, "", "", "", "", 1, 15);
-            // The collection is replaced rather than cleared, so results of an earlier query
-            // disappear.
-            Photos = new ObservableCollection<Photo>();
-            foreach (var p in photo.photos)
+            var query = ImgSearch;
+            try
             {
-                Console.WriteLine(p.source.tiny);
-                Photos.Add(p);
+                // Requests only the first page, with up to 15 photos.
+                PhotoPage photo = await pexelsClient.SearchPhotosAsync(query, "", "", "", "", 1, 15);
+                // A reply that comes after the search text has changed again is dropped.
+                if (query != ImgSearch)
+                {
+                    return;
+                }
+                // The collection is replaced rather than cleared, so results of an earlier query
+                // disappear.
+                Photos = new ObservableCollection<Photo>();
+                foreach (var p in photo.photos)
+                {
+                    Console.WriteLine(p.source.tiny);
+                    Photos.Add(p);
+                }
             }
-            IsBusy = false;
+            catch (Exception ex)
+            {
+                Console.WriteLine($"SearchPhotosAsync THREW: {ex.Message}");
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public bool ValidateFiels()

@@ -4,6 +4,7 @@ using System.Linq;
 using CountDown.ViewModels;
 using CountDown.Views;
 using CountDown.Views.Custom;
+using Newtonsoft.Json.Linq;
 using PhoneHost;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
@@ -14,7 +15,7 @@ namespace CountDown.Tests
 {
     public class PhotoTests : TestPhone
     {
-        NewItemViewModel OpenForm()
+        NewItemViewModel OpenForm(params string[] added)
         {
             // The picture the camera takes or the gallery picks: 300×200.
             var photo = Path.Combine(Storage, "camera.png");
@@ -23,6 +24,8 @@ namespace CountDown.Tests
                 File.WriteAllBytes(photo, data.ToArray());
             Environment.SetEnvironmentVariable("PHONE_PHOTO", photo);
             StartOnList();
+            foreach (var title in added)
+                Add(title);
             Tap("+");
             return (NewItemViewModel)Phone.Shown.BindingContext;
         }
@@ -42,7 +45,7 @@ namespace CountDown.Tests
         [Fact]
         public void TheCameraPhotoIsRotatedCroppedAndSaved()
         {
-            var form = OpenForm();
+            var form = OpenForm("No picture");
 
             PickPhoto(form, "Take Picture");
 
@@ -56,9 +59,12 @@ namespace CountDown.Tests
             Phone.Run(() => Find<Entry>().Text = "Photo");
             Tap("Save");
 
-            var item = Store.GetItemsAsync().Result[1];
+            var item = Store.GetItemsAsync().Result[2];
             Assert.Equal(Path.GetFileName(form.ImagePath), item.Image);
-            Assert.Equal(item.ImagePath, ((FileImageSource)Find<Image>(Row(Find<CollectionView>(), 1)).Source).File);
+            Assert.Equal(item.ImagePath, ((FileImageSource)Find<Image>(Row(Find<CollectionView>(), 2)).Source).File);
+            // The widget gets the picture, though an item without one comes before it.
+            Assert.Equal(File.ReadAllBytes(item.ImagePath),
+                JObject.Parse(File.ReadAllText(Path.Combine(Storage, "widget-images.json")))[item.Id].ToObject<byte[]>());
         }
 
         [Fact]

@@ -37,6 +37,9 @@ namespace CountDown.Tests
 
             var search = Find<Editor>(match: e => e.Placeholder == "Type here to search image");
             Assert.True(Find<BottomSheet>().Children.Last().IsVisible);
+            // The reply to "sea" comes after the text has changed again, and is dropped.
+            Phone.Run(() => { search.Text = "sea"; search.Text = "se"; });
+            Assert.Empty(form.Photos);
             Phone.Run(() => search.Text = "balloon");
 
             var photos = Find<CollectionView>(match: c => c.ItemsSource == form.Photos);
@@ -54,14 +57,18 @@ namespace CountDown.Tests
         }
 
         [Fact]
-        public void FewerThanThreeLettersSearchNothing()
+        public void FewerThanThreeLettersOrAFailedSearchShowNothing()
         {
             Environment.SetEnvironmentVariable("PEXELS_API_URL", "https://localhost:1/v1/");
             var form = OpenStockSearch();
 
             Phone.Run(() => form.ImgSearch = "ba");
-
             Assert.Empty(form.Photos);
+
+            // Nothing answers on port 1: the search fails without a crash and is no longer busy.
+            Phone.Run(() => form.ImgSearch = "balloon");
+            Assert.Empty(form.Photos);
+            Assert.False(form.IsBusy);
         }
 
         [Fact]
