@@ -44,8 +44,7 @@ namespace CountDown.Tests
             Assert.Contains("Mixpanel: NewItem_ItemSaved {\"Title\":\"Birthday\"}", Output.ToString());
             // The widget gets the list as JSON, and the sample's picture as bytes.
             Assert.Equal(2, JArray.Parse(File.ReadAllText(Path.Combine(Storage, "widget.json"))).Count);
-            Assert.Equal(File.ReadAllBytes(Path.Combine(AppData, "books.jpg")),
-                JObject.Parse(File.ReadAllText(Path.Combine(Storage, "widget-images.json")))["0"].ToObject<byte[]>());
+            Assert.Equal(File.ReadAllBytes(Path.Combine(AppData, "books.jpg")), WidgetPicture("0"));
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.Linq;
 using CountDown.ViewModels;
 using CountDown.Views;
 using CountDown.Views.Custom;
-using Newtonsoft.Json.Linq;
 using PhoneHost;
 using SkiaSharp;
 using SkiaSharp.Views.Forms;
@@ -63,8 +62,7 @@ namespace CountDown.Tests
             Assert.Equal(Path.GetFileName(form.ImagePath), item.Image);
             Assert.Equal(item.ImagePath, ((FileImageSource)Find<Image>(Row(Find<CollectionView>(), 2)).Source).File);
             // The widget gets the picture, though an item without one comes before it.
-            Assert.Equal(File.ReadAllBytes(item.ImagePath),
-                JObject.Parse(File.ReadAllText(Path.Combine(Storage, "widget-images.json")))[item.Id].ToObject<byte[]>());
+            Assert.Equal(File.ReadAllBytes(item.ImagePath), WidgetPicture(item.Id));
         }
 
         [Fact]

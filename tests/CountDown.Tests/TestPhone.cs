@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using CountDown;
 using CountDown.Services;
+using Newtonsoft.Json.Linq;
 using PhoneHost;
 using TinyMvvm.IoC;
 using Xamarin.Essentials;
@@ -35,6 +36,10 @@ namespace CountDown.Tests
         protected static IDataStore Store => Resolver.Resolve<IDataStore>();
 
         protected static string AppData => FileSystem.AppDataDirectory;
+
+        // The picture bytes the home-screen widget holds for an item, or null.
+        protected byte[] WidgetPicture(string id) =>
+            JObject.Parse(File.ReadAllText(Path.Combine(Storage, "widget-images.json")))[id]?.ToObject<byte[]>();
 
         // The second start on the phone: the introduction is over and the list shows.
         protected static App StartOnList()
