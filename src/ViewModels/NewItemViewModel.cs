@@ -241,8 +241,7 @@ namespace CountDown.ViewModels
                     // name goes straight to the picker.
                     if (PhotoFileName != null && PhotoFileName.Length > 0)
                     {
-                        var photosPicker = "";
-                        var shouldReplace = await alertService.ShowAlertCancel("Do you want to replace the image?", photosPicker);
+                        var shouldReplace = await alertService.ShowAlertCancel("Do you want to replace the image?", "");
 
                         if (!shouldReplace)
                         {
@@ -410,8 +409,7 @@ namespace CountDown.ViewModels
 
             if (PhotoFileName != null && PhotoFileName.Length > 0)
             {
-                var photosPicker = "";
-                var shouldReplace = await DependencyService.Resolve<IAlertService>().ShowAlertCancel("Do you want to replace the image?", photosPicker);
+                var shouldReplace = await DependencyService.Resolve<IAlertService>().ShowAlertCancel("Do you want to replace the image?", "");
 
                 if (!shouldReplace)
                 {
